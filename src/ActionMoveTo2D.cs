@@ -13,7 +13,7 @@ public class ActionMoveTo2D : TransformAction
     /// <summary>
     /// pivot is never used.
     /// </summary>
-    public void init(Vector2 position, float duration, Vector2 pivot, float delay)
+    public void init(Vector2 position, float duration, Vector2 pivot, float delay = 0)
     {
         this.delay = delay;
          this.position = position;

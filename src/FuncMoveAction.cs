@@ -26,7 +26,7 @@ public static class FuncMoveAction
     /// </summary>
     /// <param name="duration">th.gian di cho tung doan</param>
     /// <param name="_delay">time delay truoc khi di</param>
-    public static void moveToPoints(Transform transform, Vector2[] points, float duration, float _delay)
+    public static void moveToPoints(Transform transform, Vector2[] points, float duration, float _delay = 0)
     {
         float remainDelay = _delay;
         float distanceAll = magnitude(points);

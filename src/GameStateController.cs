@@ -70,9 +70,7 @@ public class GameStateController : MonoBehaviour {
 
         int star = getCurrentStar();
         int addedCoin = coinController.addedCoin;
-        // This is the total read in CoinController.Start; the loss path reads GamePref again
-        // instead.
-        int totalCoin = coinController.currentCoin;
+        int totalCoin = GamePref.getCoin();
 
         int lineCount = linePhysics.lineCount;
 

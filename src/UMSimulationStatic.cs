@@ -13,6 +13,8 @@ public class UMSimulationStatic : MonoBehaviour {
     }
 
     public void gameOver() {
+        StartCoroutine(GetComponent<UMSimulationComplete>().
+                gameOver(UniGOFunc.uppderCanvas().transform, 0));
     }
 
     public void exitButtonClicked() {

@@ -1,9 +1,0 @@
-using UnityEngine;
-
-/// <summary>
-/// Only holds a public running flag.
-/// </summary>
-public class ActionTransform : MonoBehaviour
-{
-    public bool running = true;
-}

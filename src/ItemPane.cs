@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The editor's item pane; items are the item prefabs from Resources/Items, loaded once.
+/// </summary>
+public class ItemPane : MonoBehaviour {
+    static Transform[] loadedItems;
+
+    public static Transform[] items {
+        get {
+            if (loadedItems == null) {
+                loadedItems = Array.ConvertAll(Resources.LoadAll("Items", typeof(Transform)), item => (Transform)item);
+            }
+            return loadedItems;
+        }
+    }
+
+    public void show() {
+        gameObject.SetActive(true);
+    }
+}
