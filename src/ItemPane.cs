@@ -16,7 +16,8 @@ public class ItemPane : MonoBehaviour {
         }
     }
 
+    /// <summary>Shows the pane's content; the pane stays active so that GuideController finds it.</summary>
     public void show() {
-        gameObject.SetActive(true);
+        foreach (Transform child in transform) child.gameObject.SetActive(true);
     }
 }

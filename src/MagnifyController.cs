@@ -58,6 +58,7 @@ public class MagnifyController : MonoBehaviour {
 
             minicamera.gameObject.SetActive(true);
             image.gameObject.SetActive(true);
+            onUsing = true;
         }
         if (minicamera.gameObject.activeSelf && Input.GetMouseButton(0))
         {
@@ -68,6 +69,7 @@ public class MagnifyController : MonoBehaviour {
         {
             minicamera.gameObject.SetActive(false);
             image.gameObject.SetActive(false);
+            onUsing = false;
         }
 
         // onUsing lets other code force the magnifier on or off, but it stays hidden while the

@@ -131,17 +131,18 @@ namespace UnityEngine
     {
         string state = "";
         float stateTime;
+        readonly AnimationClip clip = new AnimationClip();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0)
         {
-            state = stateName;
+            state = clip.name = stateName;
             stateTime = normalizedTime;
         }
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool b) && b;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state, normalizedTime = stateTime };
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) => new[] { new AnimatorClipInfo { clip = new AnimationClip { name = state } } };
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) => new[] { new AnimatorClipInfo { clip = clip } };
     }
 
     public class AnimationState

@@ -18,7 +18,7 @@ namespace UnityEngine
 
         internal static IEnumerable<FieldInfo> Fields(Type type)
         {
-            for (Type t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            for (Type t = type; t != null; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (Serialized(f)) yield return f;
         }

@@ -1,0 +1,281 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static LevelScene;
+using Object = UnityEngine.Object;
+
+/// <summary>Levels of the player's own: the list, the editor, playing, sharing and the map button (jobs 21 to 25).</summary>
+public class UserLevelTests : SceneTest
+{
+    static UserLevelTests()
+    {
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name == "UMLevelSelect") BuildList();
+            else if (scene.name == "UMEditor") BuildEditor();
+            else if (scene.name == "UMSimulation") BuildSimulation();
+        };
+    }
+
+    static void BuildList()
+    {
+        GameObject canvas = Ui("Canvas", null, typeof(Canvas), typeof(UMLevelSelectController));
+        GameObject panel = Ui("Panel", canvas.transform, typeof(ScrollRect));
+        panel.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 500);
+        GameObject levels = Ui("Levels", panel.transform, typeof(HorizontalLayoutGroup));
+        panel.GetComponent<ScrollRect>().content = levels.GetComponent<RectTransform>();
+        Ui("ClampLeft", levels.transform);
+        Transform layout = Ui("LevelLayout", levels.transform).transform;
+        Ui("Text", Ui("Button", Ui("Level", layout).transform, typeof(Button)).transform, typeof(Text));
+        Ui("Button", Ui("Plus", layout).transform, typeof(Button));
+        Ui("ClampRight", levels.transform);
+        Transform arrows = Ui("Button", panel.transform).transform;
+        Ui("Left", arrows);
+        Ui("Right", arrows);
+        panel.AddComponent<UMLevelsPanelController>();
+        canvas.SetActive(true);
+    }
+
+    static void BuildEditor()
+    {
+        GameObject canvas = Ui("Canvas", null, typeof(Canvas), typeof(UMEditorController));
+        GameObject guide = Ui("Guide", canvas.transform, typeof(GuideController));
+        guide.SetActive(false);
+        Ui("Items", Ui("ItemPane", canvas.transform, typeof(ItemPane)).transform).SetActive(false);
+        GameObject water = Ui("Water", canvas.transform);
+        Ui("WaterToggle", canvas.transform, typeof(Toggle), typeof(UMWater)).GetComponent<UMWater>().water = water.transform;
+        Ui("NewItemContainer", canvas.transform, typeof(UMEditorLevelInitializer)).GetComponent<UMEditorLevelInitializer>().guide = guide.transform;
+        canvas.SetActive(true);
+    }
+
+    static void BuildSimulation()
+    {
+        GameObject canvas = Ui("Canvas", null, typeof(Canvas));
+        GameObject water = Ui("Water", canvas.transform);
+        Ui("Level", canvas.transform, typeof(UMLevelInitializer)).GetComponent<UMLevelInitializer>().water = water.transform;
+        Ui("PlayArea", canvas.transform, typeof(LinePhysics2D));
+        GameObject upper = Ui("UpperCanvas", null, typeof(Canvas), typeof(NativeShare), typeof(UMSimulationStatic), typeof(UMSimulationComplete));
+        upper.GetComponent<Canvas>().sortingOrder = 1;
+        UMSimulationStatic state = upper.GetComponent<UMSimulationStatic>();
+        UMSimulationComplete complete = upper.GetComponent<UMSimulationComplete>();
+        (complete.onNextLevel = new UnityEvent()).AddListener(state.nextLevelClicked);
+        (complete.onResetButton = new UnityEvent()).AddListener(state.resetButtonClicked);
+        (complete.onMainMenu = new UnityEvent()).AddListener(state.exitButtonClicked);
+        Ui("Share", upper.transform, typeof(Image), typeof(UMShareButton)).GetComponent<UMShareButton>().shareAskPanelPrefab =
+            (UMShareAsk)Resources.Load("ShareAsk", typeof(UMShareAsk));
+        canvas.SetActive(true);
+        upper.SetActive(true);
+    }
+
+    static void Run() => EngineHost.Run(0.05f);
+    static void Load(string scene) { SceneManager.LoadScene(scene); Run(); }
+    static void Open(string scene, int id, bool official = true) { UMSceneSwitch.currentID = id; UMLevelInitializer.useOffical = official; Load(scene); }
+    static string Scene => SceneManager.GetActiveScene().name;
+    static string L(bool water, string item) => $$"""{"inWater":{{(water ? "true" : "false")}},"items":[{"name":"{{item}}"}]}""";
+    static string Names(Transform t) => string.Join(",", t.Cast<Transform>().Select(c => c.name));
+    static bool WaterOn => GameObject.Find("Canvas").transform.Find("Water").gameObject.activeSelf;
+    static Transform Container => GameObject.Find("NewItemContainer").transform;
+    static Transform Level => GameObject.Find("Canvas/Level").transform;
+    static UMEditorController Editor => Object.FindObjectOfType<UMEditorController>();
+    static UMSimulationStatic State => Object.FindObjectOfType<UMSimulationStatic>();
+    static Transform Place(string item) => UniGOFunc.Instantiate(ItemPane.items.First(i => i.name == item), Container);
+
+    static (string, int, string, bool) Panel(LevelCompleteController panel)
+    {
+        Transform t = panel.transform, row = t.Find("Background/Parameter").GetChild(0);
+        return (t.Find("Background/Top/Title/Text").GetComponent<Text>().text,
+            t.Find("Background/Top/Star").Cast<Transform>().Count(s => s.GetChild(0).GetComponent<Image>().enabled),
+            row.Find("Label").GetComponent<Text>().text + " " + row.Find("Param").GetComponent<Text>().text,
+            t.Find("Background/Button/Next level Button") != null);
+    }
+
+    [Fact]
+    public void Job21_LevelList()
+    {
+        UMPref.saveLevel(1, L(false, "Box"));
+        UMLevelInitializer.useOffical = false;
+        Load("UMLevelSelect");
+        Assert.Equal("Level 1,Level 2,Plus", Names(GameObject.Find("Levels/LevelLayout0").transform));
+        Assert.Equal("2", Find<Text>("Level 2/Button/Text").text);
+        Assert.Null(GameObject.Find("Panel/Button/Left") ?? GameObject.Find("Panel/Button/Right"));
+        Find<Button>("Level 2/Button").onClick.Invoke();
+        Run();
+        Assert.Equal(("UMSimulation", 1, true, "Box"), (Scene, UMSceneSwitch.currentID, UMLevelInitializer.useOffical, Names(Level)));
+
+        Load("UMLevelSelect");
+        Find<Button>("Plus/Button").onClick.Invoke();
+        Run();
+        Assert.Equal(("UMEditor", 2), (Scene, UMSceneSwitch.currentID));
+
+        GameGlobalEnviroment.mapID = 0;
+        Load("UMLevelSelect");
+        Object.FindObjectOfType<UMLevelSelectController>().backToMenu();
+        Run();
+        Assert.Equal(("Menu", -1), (Scene, GameGlobalEnviroment.mapID));
+    }
+
+    [Fact]
+    public void LevelList_PagesOfItemPerLayout()
+    {
+        UMPref.saveLevel(22, L(false, "Box"));
+        UMPref.setLastPlayLevel(23);
+        Load("UMLevelSelect");
+        Transform levels = GameObject.Find("Panel/Levels").transform;
+        Assert.Equal("ClampLeft 0,LevelLayout0 10,LevelLayout 2 10,LevelLayout 3 4,ClampRight 0",
+            string.Join(",", levels.Cast<Transform>().Select(t => t.name + " " + t.childCount)));
+        Assert.Equal("Plus", levels.GetChild(3).GetChild(3).name);
+        Assert.NotNull(GameObject.Find("Panel/Button/Left"));
+    }
+
+    [Fact]
+    public void Job22_Editor()
+    {
+        Open("UMEditor", 0);
+        Assert.True(GameObject.Find("Guide") && GameObject.Find("ItemPane/Items") && !WaterOn);
+        Place("Box");
+        Find<Toggle>("WaterToggle").isOn = true;
+        Assert.True(WaterOn);
+        Editor.test();
+        Editor.save();
+        Run();
+        Assert.Equal(("UMSimulation", false, 0, "Box"), (Scene, UMLevelInitializer.useOffical, UMPref.numberOfLevel(), Names(Level)));
+
+        UMSceneSwitch.loadEditor(0);
+        Run();
+        Transform box = Container.GetChild(0);
+        Assert.Equal(("Box", RigidbodyType2D.Static, true, true), (box.name, box.GetComponent<Rigidbody2D>().bodyType, (bool)box.GetComponent<RSRegister>(), WaterOn));
+        Assert.Null(GameObject.Find("Guide"));
+        Find<Toggle>("WaterToggle").isOn = false;
+        Assert.False(WaterOn);
+        Editor.close();
+        Run();
+        Assert.Equal(("UMLevelSelect", ""), (Scene, UMPref.loadLevelPreContent(0)));
+    }
+
+    [Fact]
+    public void Layout_SavedAndRestoredItemForItem()
+    {
+        Open("UMEditor", 0);
+        Transform[] placed = { Place("Ball"), Place("Box") };
+        placed[0].localPosition = new Vector3(10, -20, 0);
+        placed[1].localRotation = Quaternion.Euler(0, 0, 30);
+        placed[1].localScale = new Vector3(2, 3, 1);
+        var saved = placed.Select(t => (t.name.Replace("(Clone)", ""), t.localPosition, t.localRotation, t.localScale)).ToArray();
+        Find<Toggle>("WaterToggle").isOn = true;
+        Editor.save();
+        Run();
+        Assert.Equal(("UMSimulation", true, 1, ""), (Scene, WaterOn, UMPref.numberOfLevel(), UMPref.loadLevelPreContent(0)));
+        Assert.Equal(saved, Level.Cast<Transform>().Select(t => (t.name, t.localPosition, t.localRotation, t.localScale)));
+    }
+
+    [Fact]
+    public void Editor_DraftBeforeSaved_ResetAndClose()
+    {
+        UMPref.saveLevel(0, L(false, "Ball"));
+        UMPref.savePreLevel(0, L(true, "Box"));
+        Open("UMEditor", 0);
+        Assert.Equal(("Box", true), (Names(Container), WaterOn));
+        Editor.reset();
+        Run();
+        Assert.Equal(("UMEditor", "", "Ball", false), (Scene, UMPref.loadLevelPreContent(0), Names(Container), WaterOn));
+        Editor.close();
+        Run();
+        Assert.Equal(("UMSimulation", true, "Ball"), (Scene, UMLevelInitializer.useOffical, Names(Level)));
+    }
+
+    [Fact]
+    public void Job23_PlayIt()
+    {
+        UMPref.saveLevel(0, L(false, "Ball"));
+        UMPref.saveLevel(1, L(false, "Ball"));
+        UMPref.savePreLevel(0, L(true, "Box"));
+        Open("UMSimulation", 0);
+        Assert.Equal(("Ball", false), (Names(Level), WaterOn));
+        Object.FindObjectOfType<LinePhysics2D>().lineCount = 3;
+        State.gameCompleted();
+        State.gameOver();
+        Run();
+        LevelCompleteController panel = Object.FindObjectsOfType<LevelCompleteController>().Single();
+        Assert.Equal(("LEVEL COMPLETE", 2, "LINES 3", true), Panel(panel));
+        panel.nextLevelButton();
+        panel.mainMenuButton();
+        Run();
+        Assert.Equal(("UMSimulation", 1), (Scene, UMSceneSwitch.currentID));
+
+        UMSceneSwitch.loadLevel(0, false);
+        Run();
+        Assert.Equal(("Box", true), (Names(Level), WaterOn));
+        State.gameOver();
+        Run();
+        panel = Object.FindObjectOfType<LevelCompleteController>();
+        Assert.Equal(("LEVEL FAILED", 0, "LINES 0", false), Panel(panel));
+        panel.mainMenuButton();
+        Run();
+        Assert.Equal(("UMEditor", 0), (Scene, UMSceneSwitch.currentID));
+    }
+
+    [Fact]
+    public void Simulation_NextNeverPastLast_ResetEditorAndExit()
+    {
+        UMPref.saveLevel(1, L(false, "Ball"));
+        GameGlobalEnviroment.mapID = 0;
+        Open("UMSimulation", 1);
+        State.gameCompleted();
+        Run();
+        Assert.False(Panel(Object.FindObjectOfType<LevelCompleteController>()).Item4);
+        State.nextLevelClicked();
+        Run();
+        Assert.Equal(("UMSimulation", 1), (Scene, UMSceneSwitch.currentID));
+        Object.FindObjectOfType<LinePhysics2D>().lineCount = 5;
+        State.resetButtonClicked();
+        Run();
+        Assert.Equal(("UMSimulation", 0), (Scene, Object.FindObjectOfType<LinePhysics2D>().lineCount));
+        State.exitButtonClicked();
+        Run();
+        Assert.Equal(("UMLevelSelect", -1), (Scene, GameGlobalEnviroment.mapID));
+
+        UMSceneSwitch.loadLevel(1, true);
+        Run();
+        State.editorButtonClicked();
+        Run();
+        Assert.Equal(("UMEditor", 1), (Scene, UMSceneSwitch.currentID));
+    }
+
+    [Fact]
+    public void Job24_ShareLevel()
+    {
+        File.Delete(GlobalFunction.screenShotPath);
+        Load("UMSimulation");
+        UMShareButton button = Object.FindObjectOfType<UMShareButton>();
+        Transform ask = GameObject.Find("UpperCanvas").transform.Find("ShareAsk(Clone)");
+        Image shot = ask.Find("Board/Image/Image").GetComponent<Image>();
+        Assert.Equal((true, false, 1280f / 720, true), (button.GetComponent<Image>().enabled, ask.gameObject.activeSelf,
+            shot.GetComponent<AspectRatioFitter>().aspectRatio, (bool)shot.sprite));
+        button.buttonClicked();
+        Assert.True(ask.gameObject.activeSelf);
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        ask.GetComponent<UMShareAsk>().shareClicked();
+        Console.SetOut(console);
+        Assert.False(ask.gameObject.activeSelf);
+        Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, File.ReadAllBytes(GlobalFunction.screenShotPath).Take(4));
+        Assert.Contains("NativeShare: file=" + GlobalFunction.screenShotPath, log.ToString());
+    }
+
+    [Fact]
+    public void Job25_UserMadeButtonOnlyOnItsMap()
+    {
+        GameGlobalEnviroment.mapID = 1;
+        GameObject[] buttons = { Make("Map0", null, typeof(UsermadeButtonController)), Make("Map1", null, typeof(UsermadeButtonController)) };
+        buttons[1].GetComponent<UsermadeButtonController>().mapID = 1;
+        foreach (GameObject b in buttons) b.SetActive(true);
+        EngineHost.Step();
+        Assert.Equal((false, true), ((bool)buttons[0], (bool)buttons[1]));
+    }
+}
