@@ -60,8 +60,6 @@ namespace UnityEngine
             for (int i = 0; i < pixels.Length; i++) pixels[i] = new Color32(0, 0, 0, 255);
         }
         public void Apply() { }
-        public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
 
         public byte[] EncodeToPNG()
         {
@@ -105,8 +103,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
 
     public class AnimationClip : Object
@@ -150,7 +147,6 @@ namespace UnityEngine
         public string name { get; internal set; }
         public float length { get; internal set; }
         public float time;
-        public float speed = 1;
         public bool enabled;
         public float normalizedTime { get => length == 0 ? 0 : time / length; set => time = value * length; }
     }
@@ -163,7 +159,6 @@ namespace UnityEngine
 
         Dictionary<string, AnimationState> States => states ??= clips.ToDictionary(c => c.name, c => new AnimationState { name = c.name, length = c.length });
         public AnimationState this[string name] => States.TryGetValue(name, out AnimationState s) ? s : null;
-        public bool isPlaying => States.Values.Any(s => s.enabled);
         public bool Play(string name)
         {
             foreach (AnimationState s in States.Values) s.enabled = s.name == name;
@@ -178,8 +173,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
-        public float volume = 1;
         public bool isPlaying { get; private set; }
         public int oneShots { get; private set; }
         public void Play() => isPlaying = clip != null;
@@ -191,20 +184,14 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool useWorldSpace = true;
-        public float startWidth = 1, endWidth = 1;
         public Vector3[] positions = new Vector3[0];
         public int positionCount { get => positions.Length; set => Array.Resize(ref positions, value); }
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
         public Vector3 GetPosition(int index) => positions[index];
-        public void SetPositions(Vector3[] points) => positions = (Vector3[])points.Clone();
     }
-
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public class Canvas : Behaviour
     {
         public int sortingOrder;
-        public RenderMode renderMode;
-        public Camera worldCamera;
     }
 }

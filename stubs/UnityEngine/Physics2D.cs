@@ -7,18 +7,12 @@ namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
-    public class PhysicsMaterial2D : Object
-    {
-        public float friction = 0.4f;
-        public float bounciness;
-    }
+    public class PhysicsMaterial2D : Object { }
 
     public class Rigidbody2D : Component
     {
         public RigidbodyType2D bodyType;
         public bool simulated = true;
-        public Vector2 velocity;
-        public float gravityScale = 1;
     }
 
     public abstract class Collider2D : Behaviour
@@ -76,8 +70,6 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Collider2D OverlapPoint(Vector2 point) => Colliders().FirstOrDefault(c => c.OverlapPoint(point));
-
         static List<Collider2D> Colliders() => Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList();
 
         /// <summary>Sends enter, stay and exit for each pair of overlapping colliders on different objects.</summary>

@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
@@ -28,7 +27,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && pressed;
         public static bool GetMouseButtonDown(int button) => button == 0 && pressed && !wasPressed;
         public static bool GetMouseButtonUp(int button) => button == 0 && !pressed && wasPressed;
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !heldBefore.Contains(key);
 
         internal static void EndFrame()
@@ -57,19 +55,13 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5;
         public float aspect => (float)Screen.width / Screen.height;
-        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
+        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x / Screen.width * 2 - 1) * orthographicSize * aspect,
                 c.y + (p.y / Screen.height * 2 - 1) * orthographicSize, c.z + p.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            Vector3 c = transform.position;
-            return new Vector3(((w.x - c.x) / (orthographicSize * aspect) + 1) / 2 * Screen.width,
-                ((w.y - c.y) / orthographicSize + 1) / 2 * Screen.height, w.z - c.z);
         }
     }
 
@@ -120,7 +112,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; }
         public int buildIndex { get; }
         public Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
-        public bool IsValid() => name != null;
     }
 
     /// <summary>LoadScene takes effect at the end of the frame; sceneLoaded is where the host builds the scene.</summary>

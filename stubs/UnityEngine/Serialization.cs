@@ -42,7 +42,7 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
             Engine.buildingAsset = false;
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, building = true };
+            var copy = new GameObject(source.name) { tag = source.tag, building = true };
             copy.SetActive(source.activeSelf);
             map[source] = copy;
             Transform from = source.transform;
@@ -182,7 +182,6 @@ namespace UnityEngine
             if (asset is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
             return type.IsInstanceOfType(asset) ? asset : null;
         }
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
         public static Object[] LoadAll(string path, Type type)
         {
