@@ -1,3 +1,4 @@
+using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -64,6 +65,7 @@ public class LevelTests : SceneTest
     public void Job03_WinShowsThePanelOnceAndSavesTheStars()
     {
         OpenLevel(0, 0);
+        Touch("Character", "Coin");
         Touch("Character", "Goal", 0.5f);
         Assert.True(GameObject.Find("UpperCanvas/Counter").activeSelf);
         GameObject.Find("Character").transform.position = Vector3.zero;
@@ -79,7 +81,7 @@ public class LevelTests : SceneTest
         var rows = Panel().transform.Find("Background/Parameter");
         Assert.Equal(3, rows.childCount);
         Assert.Equal("LINES", rows.GetChild(0).Find("Label").GetComponent<Text>().text);
-        Assert.Equal("0", rows.GetChild(0).Find("Param").GetComponent<Text>().text);
+        Assert.Equal(new[] { "0", "10", "10" }, new[] { 0, 1, 2 }.Select(i => rows.GetChild(i).Find("Param").GetComponent<Text>().text));
         Assert.Equal(3, GamePref.getStarPerLevel(0, 0));
         Assert.NotNull(Panel().transform.Find("Background/Button/Next level Button"));
     }
