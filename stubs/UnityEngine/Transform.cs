@@ -80,7 +80,7 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => parentTransform == null ? Engine.SceneObjects().IndexOf(gameObject) : parentTransform.children.IndexOf(this);
+        public int GetSiblingIndex() => parentTransform == null ? Engine.SceneObjects().FindAll(g => g.transform.parent == null).IndexOf(gameObject) : parentTransform.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentTransform == null) return;
