@@ -41,7 +41,6 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
-            Engine.buildingAsset = false;
             var copy = new GameObject(source.name) { tag = source.tag, building = true };
             copy.SetActive(source.activeSelf);
             map[source] = copy;
