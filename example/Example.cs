@@ -23,9 +23,7 @@ public static class Example
         Move("Character", "Coin");
         Move("Character", "Goal");
         Console.WriteLine("Coins " + Find<Text>("UpperCanvas/CoinManager/Number").text);
-        LevelCompleteController panel = Show();
-
-        panel.nextLevelButton();
+        Show().transform.Find("Background/Button/Next level Button").GetComponent<Button>().onClick.Invoke();
         EngineHost.Run(0.5f);
         Console.WriteLine("Level " + Find<Text>("UpperCanvas/LevelName/Text").text);
         Move("Character", "Danger");

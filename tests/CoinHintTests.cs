@@ -41,7 +41,7 @@ public class CoinHintTests : SceneTest
         EngineHost.Step();
         character.tag = "Player";
         Touch(Level + "Character", Level + "Coin");
-        Assert.False(coin.GetComponent<Collider2D>().enabled);
+        Assert.True(!coin.GetComponent<Collider2D>().enabled && coin.GetComponent<AudioSource>().isPlaying);
         Assert.Equal(10, PlayerPrefs.GetInt("coin"));
         EngineHost.Run(0.45f);
         Assert.NotNull(coin);
@@ -83,14 +83,14 @@ public class CoinHintTests : SceneTest
         OpenLevel(0, 1);
         Assert.True(GameObject.Find("Canvas/HintButton/Locked").activeSelf);
         Click();
-        EngineHost.Run(0.1f);
+        EngineHost.Run(0.6f);
         Assert.Equal(50, GamePref.getCoin());
         Assert.True(GamePref.isHintOpened(0, 1));
         Assert.Null(GameObject.Find("Canvas/HintButton/Locked"));
         HintPopupController popup = Object.FindObjectOfType<HintPopupController>();
         Transform content = popup.transform.Find("Background/Content");
         UILine line = Assert.Single(content.GetComponentsInChildren<UILine>());
-        popup.transform.Find("Background").localScale = Vector3.one;
+        Assert.Equal(Vector3.one, popup.transform.Find("Background").localScale);
         Near(new Vector2(-200, -25), line.transform.TransformPoint(line.Points[0]));
         Near(new Vector2(0, 25), line.transform.TransformPoint(line.Points[1]));
         Near(new Vector2(200, -25), line.transform.TransformPoint(line.Points[2]));
@@ -134,11 +134,16 @@ public class CoinHintTests : SceneTest
         Click();
         EngineHost.Run(0.1f);
         HintPopupController popup = Object.FindObjectOfType<HintPopupController>();
-        string log = Log(popup.share);
+        Button Button(string name) => popup.transform.Find("Background/" + name).GetComponent<Button>();
+        string log = Log(Button("Share").onClick.Invoke);
         Assert.False(popup.gameObject.activeSelf);
         Assert.Contains("NativeShare: screenshot attached, text=", log);
         Assert.Contains("Please help me pass this level", log);
         Assert.Contains("FirebaseAnalytics: clickedShareOnGamePlay", log);
+        Click();
+        Assert.True(popup.gameObject.activeSelf);
+        Button("Close").onClick.Invoke();
+        Assert.False(popup.gameObject.activeSelf);
     }
 
     [Fact]

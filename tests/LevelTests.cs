@@ -87,9 +87,9 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
-    public void StarsFollowTheLinesDrawnAndOnlyABetterResultIsSaved()
+    public void StarsFollowTheLinesDrawn_OnlyABetterResultIsSaved_NoNextOnTheLastLevel()
     {
-        OpenLevel(0, 0);
+        OpenLevel(0, 1);
         var state = Object.FindObjectOfType<GameStateController>();
         var area = Object.FindObjectOfType<LinePhysics2D>();
         int[] stars = new int[8];
@@ -100,11 +100,12 @@ public class LevelTests : SceneTest
         }
         Assert.Equal(new[] { 3, 3, 3, 2, 2, 1, 1, 0 }, stars);
 
-        GamePref.addStar(0, 0, 2);
+        GamePref.addStar(0, 1, 2);
         area.lineCount = 5;
         Touch("Character", "Goal", 1.5f);
         Assert.Equal(1, Stars());
-        Assert.Equal(2, GamePref.getStarPerLevel(0, 0));
+        Assert.Equal(2, GamePref.getStarPerLevel(0, 1));
+        Assert.Null(Panel().transform.Find("Background/Button/Next level Button"));
     }
 
     [Fact]
@@ -121,18 +122,18 @@ public class LevelTests : SceneTest
     [Fact]
     public void Job05_LeaveTheResultPanel()
     {
+        void Press(string button) => Panel().transform.Find("Background/Button/" + button).GetComponent<Button>().onClick.Invoke();
         OpenLevel(0, 0);
         EngineHost.Run(GlobalVariable.timerad);
         int shown = InterstitialAd.ShowCount;
         Touch("Character", "Goal", 1.5f);
-        Panel().nextLevelButton();
+        Press("Next level Button");
         EngineHost.Run(0.5f);
         Assert.Equal(shown + 1, InterstitialAd.ShowCount);
         Assert.Equal("2", Find<Text>("UpperCanvas/LevelName/Text").text);
 
-        Touch("Character", "Goal", 1.5f);
-        Assert.Null(Panel().transform.Find("Background/Button/Next level Button"));
-        Panel().resetButton();
+        Touch("Character", "Danger", 0.5f);
+        Press("Reset Button");
         EngineHost.Run(0.5f);
         Assert.Equal(("Level", 1), (SceneManager.GetActiveScene().name, GameGlobalEnviroment.levelID));
         Assert.Null(Panel());
@@ -142,7 +143,7 @@ public class LevelTests : SceneTest
         Assert.NotNull(GameObject.Find("Canvas/Level/Level2(Clone)"));
 
         Touch("Character", "Danger", 0.5f);
-        Panel().mainMenuButton();
+        Press("Menu Button");
         EngineHost.Step();
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(0, GameGlobalEnviroment.mapID);

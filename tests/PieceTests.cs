@@ -315,9 +315,8 @@ public class PieceTests : SceneTest
     [Fact]
     public void Job20_ResultPanelStarsAndCounter()
     {
-        GameObject stars = Ui("Star", null, typeof(AudioSource), typeof(LevelComplete_StarController));
-        for (int i = 0; i < 3; i++) Ui("Fill", Ui("Star" + i, stars.transform).transform, typeof(Image));
-        On(stars);
+        var panel = (Transform)Resources.Load("LevelComplete", typeof(Transform));
+        GameObject stars = Object.Instantiate(panel.Find("Background/Top/Star").gameObject);
         EngineHost.Step();
         var controller = stars.GetComponent<LevelComplete_StarController>();
         controller.setValue(2);

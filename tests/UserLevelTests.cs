@@ -261,7 +261,7 @@ public class UserLevelTests : SceneTest
         TextWriter console = Console.Out;
         var log = new StringWriter();
         Console.SetOut(log);
-        ask.GetComponent<UMShareAsk>().shareClicked();
+        ask.Find("Board/Share").GetComponent<Button>().onClick.Invoke();
         Console.SetOut(console);
         Assert.False(ask.gameObject.activeSelf);
         Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, File.ReadAllBytes(GlobalFunction.screenShotPath).Take(4));

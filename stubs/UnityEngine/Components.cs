@@ -109,6 +109,30 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length;
+        /// <summary>The keys that the prefab file holds: a child path, a Transform member, values over time.</summary>
+        internal Curve[] curves = new Curve[0];
+
+        internal class Curve
+        {
+            public string path = "", property;
+            public Key[] keys;
+
+            /// <summary>Linear between the keys, held before the first and after the last.</summary>
+            internal Vector3 Evaluate(float time)
+            {
+                int i = Array.FindIndex(keys, k => k.time > time);
+                if (i < 0) return keys[keys.Length - 1].value;
+                if (i == 0) return keys[0].value;
+                Key a = keys[i - 1], b = keys[i];
+                return a.value + (b.value - a.value) * ((time - a.time) / (b.time - a.time));
+            }
+        }
+
+        internal class Key
+        {
+            public float time;
+            public Vector3 value;
+        }
     }
 
     public struct AnimatorStateInfo
@@ -151,7 +175,7 @@ namespace UnityEngine
         public float normalizedTime { get => length == 0 ? 0 : time / length; set => time = value * length; }
     }
 
-    /// <summary>Holds its clips as states; Play starts one, Sample applies nothing (no curves play).</summary>
+    /// <summary>Holds its clips as states; Play starts one, Sample applies the keys of the playing clips at their time.</summary>
     public class Animation : Behaviour
     {
         public AnimationClip[] clips = new AnimationClip[0];
@@ -164,10 +188,17 @@ namespace UnityEngine
             foreach (AnimationState s in States.Values) s.enabled = s.name == name;
             if (this[name] == null) return false;
             this[name].time = 0;
+            Sample();
             return true;
         }
         public void Stop() { foreach (AnimationState s in States.Values) s.enabled = false; }
-        public void Sample() { }
+        public void Sample()
+        {
+            foreach (AnimationClip clip in clips)
+                if (this[clip.name].enabled)
+                    foreach (AnimationClip.Curve curve in clip.curves)
+                        typeof(Transform).GetField(curve.property).SetValue(curve.path.Length == 0 ? transform : transform.Find(curve.path), curve.Evaluate(this[clip.name].time));
+        }
     }
 
     public class AudioSource : Behaviour
@@ -177,7 +208,7 @@ namespace UnityEngine
         public int oneShots { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) => oneShots++;
+        public void PlayOneShot(AudioClip clip) { if (clip != null) oneShots++; }
     }
 
     public class LineRenderer : Component

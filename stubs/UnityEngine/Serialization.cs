@@ -75,7 +75,7 @@ namespace UnityEngine
             foreach (FieldInfo f in Fields(from.GetType()))
             {
                 object value = f.GetValue(from);
-                if (value is Events.UnityEventBase) value = Activator.CreateInstance(value.GetType());
+                if (value is Events.UnityEventBase unityEvent) value = unityEvent.Copy(map);
                 else if (value is Object o && map.TryGetValue(o, out Object mapped)) value = mapped;
                 else if (value is Array a)
                 {
@@ -90,7 +90,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Builds prefab assets from Resources/&lt;path&gt;.json: name, tag, active, components with fields, children.</summary>
+    /// <summary>
+    /// Builds prefab assets from Resources/&lt;path&gt;.json: name, tag, active, components with fields, children.
+    /// An event's saved calls are a list of {object (path under the root), component, method}.
+    /// </summary>
     internal static class Prefabs
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions
@@ -117,16 +120,17 @@ namespace UnityEngine
             if (node.TryGetProperty("components", out JsonElement comps))
                 foreach (JsonElement c in comps.EnumerateArray())
                 {
-                    string typeName = c.GetProperty("type").GetString();
-                    Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t)))
-                        .FirstOrDefault(t => t != null) ?? throw new InvalidDataException("Unknown component " + typeName);
-                    Component added = go.AddComponent(type);
+                    Component added = go.AddComponent(ComponentType(c.GetProperty("type").GetString()));
                     Set(added, c, go, links);
                 }
             if (node.TryGetProperty("children", out JsonElement children))
                 foreach (JsonElement child in children.EnumerateArray()) Node(child, go, links);
             return go;
         }
+
+        static Type ComponentType(string name) =>
+            AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t)))
+                .FirstOrDefault(t => t != null) ?? throw new InvalidDataException("Unknown component " + name);
 
         /// <summary>Sets each JSON member on the field or property of that name.</summary>
         static void Set(object target, JsonElement values, GameObject owner, List<Action> links)
@@ -140,7 +144,11 @@ namespace UnityEngine
                 Type type = f?.FieldType ?? prop?.PropertyType ?? throw new InvalidDataException("No member " + p.Name + " on " + target.GetType().Name);
                 Action<object> assign = v => { if (f != null) f.SetValue(target, v); else prop.SetValue(target, v); };
                 JsonElement value = p.Value;
-                if (typeof(Object).IsAssignableFrom(type) || type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
+                if (typeof(Events.UnityEventBase).IsAssignableFrom(type))
+                    links.Add(() => ((Events.UnityEventBase)f.GetValue(target)).calls.AddRange(value.EnumerateArray().Select(call =>
+                        ((MonoBehaviour)Reference(call.GetProperty("object"), ComponentType(call.GetProperty("component").GetString()), owner, links),
+                            call.GetProperty("method").GetString()))));
+                else if (typeof(Object).IsAssignableFrom(type) || type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
                     links.Add(() => assign(Reference(value, type, owner, links)));
                 else assign(value.Deserialize(type, options));
             }
