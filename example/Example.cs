@@ -13,7 +13,7 @@ public static class Example
     {
         PlayerPrefs.DeleteAll();
         EngineHost.Start(LevelScene.Scenes);
-        SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "Level") LevelScene.Build(); };
+        SceneManager.sceneLoaded += LevelScene.Loaded;
         SceneManager.LoadScene("Level");
         EngineHost.Run(0.5f);
         Console.WriteLine("Level " + Find<Text>("UpperCanvas/LevelName/Text").text);

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -27,12 +28,27 @@ public static class LevelScene
         return go;
     }
 
-    public static void Build()
+    /// <summary>Hooked to sceneLoaded: builds the scene that was loaded, the player's own ones with UserLevelScenes.</summary>
+    public static void Loaded(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name == "Level") Build();
+        else if (scene.name == "UMLevelSelect") UserLevelScenes.BuildList();
+        else if (scene.name == "UMEditor") UserLevelScenes.BuildEditor();
+        else if (scene.name == "UMSimulation") UserLevelScenes.BuildSimulation();
+    }
+
+    public static GameObject MainCamera()
     {
         GameObject camera = Make("Main Camera", null, typeof(Camera));
         camera.tag = "MainCamera";
         camera.GetComponent<Camera>().orthographicSize = 360;
         camera.transform.position = new Vector3(0, 0, -10);
+        return camera;
+    }
+
+    public static void Build()
+    {
+        GameObject camera = MainCamera();
 
         GameObject canvas = Ui("Canvas", null, typeof(Canvas), typeof(CanvasWorldSpaceScaler));
         Ui("Level", canvas.transform, typeof(GameInitializeLevel));

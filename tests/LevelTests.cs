@@ -19,16 +19,6 @@ public class LevelTests : SceneTest
         return stars;
     }
 
-    static void Stroke(Vector2 from, Vector2 to)
-    {
-        EngineHost.SetPointer(from, true);
-        EngineHost.Step();
-        EngineHost.SetPointer(to, true);
-        EngineHost.Step();
-        EngineHost.SetPointer(to, false);
-        EngineHost.Step();
-    }
-
     [Fact]
     public void Job01_OpenLevel()
     {

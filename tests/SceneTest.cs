@@ -5,14 +5,14 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts each test from an empty scene, cleared prefs and no level chosen; the level scene is built on
-/// load by the example's own scene code.
+/// Starts each test from an empty scene, cleared prefs and no level chosen; each scene is built on load by the
+/// example's own scene code.
 /// </summary>
 public abstract class SceneTest
 {
     static SceneTest()
     {
-        SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "Level") LevelScene.Build(); };
+        SceneManager.sceneLoaded += LevelScene.Loaded;
     }
 
     protected SceneTest()
@@ -31,6 +31,17 @@ public abstract class SceneTest
         GameGlobalEnviroment.levelID = levelID;
         SceneManager.LoadScene("Level");
         EngineHost.Run(0.5f);
+    }
+
+    /// <summary>Presses the pointer at from, moves it to to and releases it, a frame each.</summary>
+    protected static void Stroke(Vector2 from, Vector2 to)
+    {
+        EngineHost.SetPointer(from, true);
+        EngineHost.Step();
+        EngineHost.SetPointer(to, true);
+        EngineHost.Step();
+        EngineHost.SetPointer(to, false);
+        EngineHost.Step();
     }
 
     protected static T Find<T>(string path) => GameObject.Find(path).GetComponent<T>();

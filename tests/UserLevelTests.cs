@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -12,66 +11,6 @@ using Object = UnityEngine.Object;
 /// <summary>Levels of the player's own: the list, the editor, playing, sharing and the map button (jobs 21 to 25).</summary>
 public class UserLevelTests : SceneTest
 {
-    static UserLevelTests()
-    {
-        SceneManager.sceneLoaded += (scene, mode) =>
-        {
-            if (scene.name == "UMLevelSelect") BuildList();
-            else if (scene.name == "UMEditor") BuildEditor();
-            else if (scene.name == "UMSimulation") BuildSimulation();
-        };
-    }
-
-    static void BuildList()
-    {
-        GameObject canvas = Ui("Canvas", null, typeof(Canvas), typeof(UMLevelSelectController));
-        GameObject panel = Ui("Panel", canvas.transform, typeof(ScrollRect));
-        panel.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 500);
-        GameObject levels = Ui("Levels", panel.transform, typeof(HorizontalLayoutGroup));
-        panel.GetComponent<ScrollRect>().content = levels.GetComponent<RectTransform>();
-        Ui("ClampLeft", levels.transform);
-        Transform layout = Ui("LevelLayout", levels.transform).transform;
-        Ui("Text", Ui("Button", Ui("Level", layout).transform, typeof(Button)).transform, typeof(Text));
-        Ui("Button", Ui("Plus", layout).transform, typeof(Button));
-        Ui("ClampRight", levels.transform);
-        Transform arrows = Ui("Button", panel.transform).transform;
-        Ui("Left", arrows);
-        Ui("Right", arrows);
-        panel.AddComponent<UMLevelsPanelController>();
-        canvas.SetActive(true);
-    }
-
-    static void BuildEditor()
-    {
-        GameObject canvas = Ui("Canvas", null, typeof(Canvas), typeof(UMEditorController));
-        GameObject guide = Ui("Guide", canvas.transform, typeof(GuideController));
-        guide.SetActive(false);
-        Ui("Items", Ui("ItemPane", canvas.transform, typeof(ItemPane)).transform).SetActive(false);
-        GameObject water = Ui("Water", canvas.transform);
-        Ui("WaterToggle", canvas.transform, typeof(Toggle), typeof(UMWater)).GetComponent<UMWater>().water = water.transform;
-        Ui("NewItemContainer", canvas.transform, typeof(UMEditorLevelInitializer)).GetComponent<UMEditorLevelInitializer>().guide = guide.transform;
-        canvas.SetActive(true);
-    }
-
-    static void BuildSimulation()
-    {
-        GameObject canvas = Ui("Canvas", null, typeof(Canvas));
-        GameObject water = Ui("Water", canvas.transform);
-        Ui("Level", canvas.transform, typeof(UMLevelInitializer)).GetComponent<UMLevelInitializer>().water = water.transform;
-        Ui("PlayArea", canvas.transform, typeof(LinePhysics2D));
-        GameObject upper = Ui("UpperCanvas", null, typeof(Canvas), typeof(NativeShare), typeof(UMSimulationStatic), typeof(UMSimulationComplete));
-        upper.GetComponent<Canvas>().sortingOrder = 1;
-        UMSimulationStatic state = upper.GetComponent<UMSimulationStatic>();
-        UMSimulationComplete complete = upper.GetComponent<UMSimulationComplete>();
-        (complete.onNextLevel = new UnityEvent()).AddListener(state.nextLevelClicked);
-        (complete.onResetButton = new UnityEvent()).AddListener(state.resetButtonClicked);
-        (complete.onMainMenu = new UnityEvent()).AddListener(state.exitButtonClicked);
-        Ui("Share", upper.transform, typeof(Image), typeof(UMShareButton)).GetComponent<UMShareButton>().shareAskPanelPrefab =
-            (UMShareAsk)Resources.Load("ShareAsk", typeof(UMShareAsk));
-        canvas.SetActive(true);
-        upper.SetActive(true);
-    }
-
     static void Run() => EngineHost.Run(0.05f);
     static void Load(string scene) { SceneManager.LoadScene(scene); Run(); }
     static void Open(string scene, int id, bool official = true) { UMSceneSwitch.currentID = id; UMLevelInitializer.useOffical = official; Load(scene); }
@@ -81,7 +20,7 @@ public class UserLevelTests : SceneTest
     static bool WaterOn => GameObject.Find("Canvas").transform.Find("Water").gameObject.activeSelf;
     static Transform Container => GameObject.Find("NewItemContainer").transform;
     static Transform Level => GameObject.Find("Canvas/Level").transform;
-    static UMEditorController Editor => Object.FindObjectOfType<UMEditorController>();
+    static void Press(string button) => Find<Button>(button).onClick.Invoke();
     static UMSimulationStatic State => Object.FindObjectOfType<UMSimulationStatic>();
     static Transform Place(string item) => UniGOFunc.Instantiate(ItemPane.items.First(i => i.name == item), Container);
 
@@ -114,7 +53,7 @@ public class UserLevelTests : SceneTest
 
         GameGlobalEnviroment.mapID = 0;
         Load("UMLevelSelect");
-        Object.FindObjectOfType<UMLevelSelectController>().backToMenu();
+        Press("Canvas/Back");
         Run();
         Assert.Equal(("Menu", -1), (Scene, GameGlobalEnviroment.mapID));
     }
@@ -140,8 +79,8 @@ public class UserLevelTests : SceneTest
         Place("Box");
         Find<Toggle>("WaterToggle").isOn = true;
         Assert.True(WaterOn);
-        Editor.test();
-        Editor.save();
+        Press("Canvas/Test");
+        Press("Canvas/Save");
         Run();
         Assert.Equal(("UMSimulation", false, 0, "Box"), (Scene, UMLevelInitializer.useOffical, UMPref.numberOfLevel(), Names(Level)));
 
@@ -152,7 +91,7 @@ public class UserLevelTests : SceneTest
         Assert.Null(GameObject.Find("Guide"));
         Find<Toggle>("WaterToggle").isOn = false;
         Assert.False(WaterOn);
-        Editor.close();
+        Press("Canvas/Close");
         Run();
         Assert.Equal(("UMLevelSelect", ""), (Scene, UMPref.loadLevelPreContent(0)));
     }
@@ -167,7 +106,7 @@ public class UserLevelTests : SceneTest
         placed[1].localScale = new Vector3(2, 3, 1);
         var saved = placed.Select(t => (t.name.Replace("(Clone)", ""), t.localPosition, t.localRotation, t.localScale)).ToArray();
         Find<Toggle>("WaterToggle").isOn = true;
-        Editor.save();
+        Press("Canvas/Save");
         Run();
         Assert.Equal(("UMSimulation", true, 1, ""), (Scene, WaterOn, UMPref.numberOfLevel(), UMPref.loadLevelPreContent(0)));
         Assert.Equal(saved, Level.Cast<Transform>().Select(t => (t.name, t.localPosition, t.localRotation, t.localScale)));
@@ -180,10 +119,10 @@ public class UserLevelTests : SceneTest
         UMPref.savePreLevel(0, L(true, "Box"));
         Open("UMEditor", 0);
         Assert.Equal(("Box", true), (Names(Container), WaterOn));
-        Editor.reset();
+        Press("Canvas/Reset");
         Run();
         Assert.Equal(("UMEditor", "", "Ball", false), (Scene, UMPref.loadLevelPreContent(0), Names(Container), WaterOn));
-        Editor.close();
+        Press("Canvas/Close");
         Run();
         Assert.Equal(("UMSimulation", true, "Ball"), (Scene, UMLevelInitializer.useOffical, Names(Level)));
     }
@@ -196,14 +135,14 @@ public class UserLevelTests : SceneTest
         UMPref.savePreLevel(0, L(true, "Box"));
         Open("UMSimulation", 0);
         Assert.Equal(("Ball", false), (Names(Level), WaterOn));
-        Object.FindObjectOfType<LinePhysics2D>().lineCount = 3;
+        for (int i = 0; i < 3; i++) Stroke(new Vector2(100, 100 + 100 * i), new Vector2(300, 150 + 100 * i));
         State.gameCompleted();
         State.gameOver();
         Run();
         LevelCompleteController panel = Object.FindObjectsOfType<LevelCompleteController>().Single();
         Assert.Equal(("LEVEL COMPLETE", 2, "LINES 3", true), Panel(panel));
-        panel.nextLevelButton();
-        panel.mainMenuButton();
+        Press("Button/Next level Button");
+        Press("Button/Menu Button");
         Run();
         Assert.Equal(("UMSimulation", 1), (Scene, UMSceneSwitch.currentID));
 
@@ -214,7 +153,7 @@ public class UserLevelTests : SceneTest
         Run();
         panel = Object.FindObjectOfType<LevelCompleteController>();
         Assert.Equal(("LEVEL FAILED", 0, "LINES 0", false), Panel(panel));
-        panel.mainMenuButton();
+        Press("Button/Menu Button");
         Run();
         Assert.Equal(("UMEditor", 0), (Scene, UMSceneSwitch.currentID));
     }
@@ -232,10 +171,14 @@ public class UserLevelTests : SceneTest
         Run();
         Assert.Equal(("UMSimulation", 1), (Scene, UMSceneSwitch.currentID));
         Object.FindObjectOfType<LinePhysics2D>().lineCount = 5;
-        State.resetButtonClicked();
+        State.gameOver();
+        Run();
+        Press("Button/Reset Button");
         Run();
         Assert.Equal(("UMSimulation", 0), (Scene, Object.FindObjectOfType<LinePhysics2D>().lineCount));
-        State.exitButtonClicked();
+        State.gameOver();
+        Run();
+        Press("Button/Menu Button");
         Run();
         Assert.Equal(("UMLevelSelect", -1), (Scene, GameGlobalEnviroment.mapID));
 
@@ -256,7 +199,7 @@ public class UserLevelTests : SceneTest
         Image shot = ask.Find("Board/Image/Image").GetComponent<Image>();
         Assert.Equal((true, false, 1280f / 720, true), (button.GetComponent<Image>().enabled, ask.gameObject.activeSelf,
             shot.GetComponent<AspectRatioFitter>().aspectRatio, (bool)shot.sprite));
-        button.buttonClicked();
+        Press("UpperCanvas/Share");
         Assert.True(ask.gameObject.activeSelf);
         TextWriter console = Console.Out;
         var log = new StringWriter();
