@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -45,7 +46,8 @@ public class SetObjectOnTop : MonoBehaviour
                 // Walks the tags backward so tags[0] children move last and end up drawn on top.
                 for(int i = tags.Length -1; i >= 0; i--)
                 {
-                    foreach(Transform child in content)
+                    // A copy of the child list, so a moved child doesn't make the next one skipped.
+                    foreach(Transform child in content.Cast<Transform>().ToList())
                     {
                         if (child.tag.Equals(tags[i]))
                         {

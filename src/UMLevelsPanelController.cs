@@ -108,6 +108,7 @@ public class UMLevelsPanelController : MonoBehaviour {
         RectTransform currentParent = UniGOFunc.Instantiate(layout, parent);
         currentParent.SetSiblingIndex(layout.parent.childCount - siblingIndex - 2);
         currentParent.name = "LevelLayout0";
+        currentParent.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, layoutWidth);
 
         RectTransform[] levels = new RectTransform[length];
         for (int i = 0; i < length; i++) {

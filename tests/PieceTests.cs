@@ -277,6 +277,11 @@ public class PieceTests : SceneTest
         EngineHost.Step();
         Assert.True(onTop == null && Object.FindObjectOfType<IgnoreSetObjOnTop>() == null);
         Assert.Equal("Danger Coin Hint Character Goal", Order());
+
+        level.Find("Coin").tag = "Danger";
+        OnTop("Danger");
+        EngineHost.Step();
+        Assert.Equal("Hint Character Goal Danger Coin", Order());
     }
 
     [Fact]
