@@ -8,7 +8,6 @@ public class ActionMoveTo2D : TransformAction
 {
     Vector2 position;
     float time;
-    ActionMoveTo2D thiscomponent;
 
     /// <summary>
     /// pivot is never used.
@@ -20,11 +19,6 @@ public class ActionMoveTo2D : TransformAction
         time = duration;
         initialized = true;
     }
-    void Awake()
-    {
-        thiscomponent = this;
-    }
-
     void Start()
     {
 
@@ -46,14 +40,12 @@ public class ActionMoveTo2D : TransformAction
                 deltaTime += -delay;
                 delay = 0;
             }
-            float distance = Vector2.Distance(transform.position, position);
-
             // time only drops below zero after the last frame, so this snaps exactly to the target
             // and removes the component.
             if (time < 0)
             {
                 transform.position = new Vector3(position.x, position.y, transform.position.z);
-                Destroy(thiscomponent);
+                Destroy(this);
             }
             else
             {

@@ -16,7 +16,6 @@ public class EdgeCollider2DtoLineRenderer : MonoBehaviour {
 		for (int i = 0; i < line.positionCount;i++){
 			line.SetPosition(i,col.points[i]);
 		}
-		Transform dotcham = GameObject.Find ("dotcham").transform;
 		RectTransform dot2d = GameObject.Find("dot2d").GetComponent<RectTransform>();
 		// Moves the object named dot2d along the world-space collider path over 5 seconds.
 		FuncMoveAction.moveToPoints (dot2d,FuncMoveAction.transformPoint(transform,col.points), 5);

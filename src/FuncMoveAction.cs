@@ -30,15 +30,13 @@ public static class FuncMoveAction
     {
         float remainDelay = _delay;
         float distanceAll = magnitude(points);
-        Vector2 oldPoint = transform.position;
         for (int i = 1; i < points.Length; i++)
         {
             Vector2 point = points[i];
             float distanceBetweenPoint = (points[i] - points[i - 1]).magnitude;
             // For example, a 2-unit segment on a 10-unit path with a duration of 5 gets 1 second.
             float duration1 = distanceBetweenPoint / distanceAll * duration;
-            float delay = remainDelay;
-            transform.gameObject.AddComponent<ActionMoveTo2D>().init(point, duration1, new Vector2(0.5f, 0.5f), delay);
+            transform.gameObject.AddComponent<ActionMoveTo2D>().init(point, duration1, new Vector2(0.5f, 0.5f), remainDelay);
             remainDelay += duration1;
         }
 

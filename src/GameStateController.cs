@@ -105,7 +105,6 @@ public class GameStateController : MonoBehaviour {
     {
         // A negative stored value counts as zero stars.
         int current = Mathf.Max(GamePref.getStarPerLevel(GameGlobalEnviroment.mapID, GameGlobalEnviroment.levelID), 0);
-        int add = starNumber;
         if(current <= starNumber)
         {
             GamePref.addStar(GameGlobalEnviroment.mapID, GameGlobalEnviroment.levelID, starNumber - current);

@@ -40,11 +40,6 @@ public class LevelCompleteCounter : MonoBehaviour
         // Cancels any earlier auto-hide so only this count's timer runs.
         StopAllCoroutines();
 
-        AnimatorStateInfo animInfo = anim.GetCurrentAnimatorStateInfo(0);
-
-        AnimatorClipInfo[] clipInfo = anim.GetCurrentAnimatorClipInfo(0);
-        float length = clipInfo[0].clip.length * animInfo.normalizedTime;
-        
         StartCoroutine(autoDeactive(3f));
     }
 

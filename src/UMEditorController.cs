@@ -55,7 +55,7 @@ public class UMEditorController : MonoBehaviour {
     /// Serializes NewItemContainer's children and the water toggle state to JSON.
     /// </summary>
     string getValue() {
-        string newContent = JsonUtility.ToJson(
+        return JsonUtility.ToJson(
             new UMFunction.TransformsProperties(GameObject.Find("NewItemContainer").
                 GetComponent<RectTransform>())
             {
@@ -63,6 +63,5 @@ public class UMEditorController : MonoBehaviour {
             
             }
             );
-        return newContent;
     }
 }

@@ -53,6 +53,6 @@ public static class UMSceneSwitch {
     public static void addLoadingText() {
         Transform loadingPrefab = Resources.Load("Loading", typeof(Transform)) as Transform;
         Canvas canvas = UniGOFunc.uppderCanvas();
-        Transform loadingTransform = UniGOFunc.Instantiate(loadingPrefab, canvas.transform);
+        UniGOFunc.Instantiate(loadingPrefab, canvas.transform);
     }
 }

@@ -46,7 +46,7 @@ public class UMShareAsk : MonoBehaviour {
         tex.wrapMode = TextureWrapMode.Clamp;
 
         var img = transform.Find("Board/Image/Image").GetComponent<Image>();
-        img.GetComponent<AspectRatioFitter>().aspectRatio = (float)tex.width / (float)tex.height;
+        img.GetComponent<AspectRatioFitter>().aspectRatio = (float)tex.width / tex.height;
         img.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 
         GlobalFunction.Map1EditorInitializeLevel();

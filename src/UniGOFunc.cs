@@ -47,11 +47,9 @@ public class UniGOFunc
     {
         // Breadth-first walk: list grows while it is read, so children come before grandchildren
         // and the root itself is never included.
-        int index = -1;
-        List<GameObject> list;
-        list = new List<GameObject>();
+        List<GameObject> list = new List<GameObject>();
         add(getChildrens(gameObject), list);
-        index = 0;
+        int index = 0;
         while (index < list.Count)
         {
             add(getChildrens(list[index]), list);

@@ -39,8 +39,7 @@ public class UniversalFunc
 
     public static Quaternion vector2toQuaternion(Vector2 vector, float offset)
     {
-        float angle;
-        angle = offset + Mathf.Atan2(vector.y, vector.x) * Mathf.Rad2Deg;
+        float angle = offset + Mathf.Atan2(vector.y, vector.x) * Mathf.Rad2Deg;
         return Quaternion.AngleAxis(angle, Vector3.forward);
     }
 

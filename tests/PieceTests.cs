@@ -236,7 +236,6 @@ public class PieceTests : SceneTest
         BoxCollider2D[] sides = edge.GetComponents<BoxCollider2D>();
         Assert.Equal((new Vector2(-400.5f, 0), new Vector2(400.5f, 0), new Vector2(1, 600)), (sides[0].offset, sides[1].offset, sides[1].size));
 
-        On(Make("dotcham", null));
         Transform dot = On(Ui("dot2d", null)).transform;
         GameObject path = Make("Path", null, typeof(EdgeCollider2D), typeof(LineRenderer), typeof(EdgeCollider2DtoLineRenderer));
         path.transform.position = new Vector3(10, 10, 0);

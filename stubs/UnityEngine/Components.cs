@@ -135,35 +135,14 @@ namespace UnityEngine
         }
     }
 
-    public struct AnimatorStateInfo
-    {
-        internal string state;
-        public float normalizedTime { get; internal set; }
-        public bool IsName(string name) => state == name;
-    }
-
-    public struct AnimatorClipInfo
-    {
-        public AnimationClip clip { get; internal set; }
-    }
-
-    /// <summary>Keeps the state played and the parameters set; each state is one clip of length 0.</summary>
+    /// <summary>Keeps the parameters set; playing a state shows nothing.</summary>
     public class Animator : Behaviour
     {
-        string state = "";
-        float stateTime;
-        readonly AnimationClip clip = new AnimationClip();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0)
-        {
-            state = clip.name = stateName;
-            stateTime = normalizedTime;
-        }
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0) { }
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool b) && b;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state, normalizedTime = stateTime };
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) => new[] { new AnimatorClipInfo { clip = clip } };
     }
 
     public class AnimationState
