@@ -35,9 +35,9 @@ public static class FuncMoveAction
             Vector2 point = points[i];
             float distanceBetweenPoint = (points[i] - points[i - 1]).magnitude;
             // For example, a 2-unit segment on a 10-unit path with a duration of 5 gets 1 second.
-            float duration1 = distanceBetweenPoint / distanceAll * duration;
-            transform.gameObject.AddComponent<ActionMoveTo2D>().init(point, duration1, new Vector2(0.5f, 0.5f), remainDelay);
-            remainDelay += duration1;
+            float segmentDuration = distanceBetweenPoint / distanceAll * duration;
+            transform.gameObject.AddComponent<ActionMoveTo2D>().init(point, segmentDuration, new Vector2(0.5f, 0.5f), remainDelay);
+            remainDelay += segmentDuration;
         }
 
 
@@ -67,13 +67,13 @@ public static class FuncMoveAction
     /// </summary>
     public static Vector2[] transformPoint(Transform transform, Vector2[] points)
     {
-        Vector2[] localPoints = new Vector2[points.Length];
-        for (int j = 0; j < localPoints.Length; j++)
+        Vector2[] worldPoints = new Vector2[points.Length];
+        for (int j = 0; j < worldPoints.Length; j++)
         {
             Vector3 vector3 = transform.TransformPoint(points[j]);
-            localPoints[j] = new Vector2(vector3.x, vector3.y);
+            worldPoints[j] = new Vector2(vector3.x, vector3.y);
         }
-        return localPoints;
+        return worldPoints;
     }
     /// <summary>
     /// tra ve toa do local

@@ -6,7 +6,7 @@ using UnityEngine;
 public class GuideController : MonoBehaviour {
     // Start is called before the first frame update
     void Start() {
-        var create = FindObjectOfType<ItemPane>();
-        create.show();
+        var itemPane = FindObjectOfType<ItemPane>();
+        itemPane.show();
     }
 }

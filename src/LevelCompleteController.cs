@@ -89,7 +89,7 @@ public class LevelCompleteController : MonoBehaviour {
         Transform parameterTransform = transform.Find("Background/Parameter");
 
         // Child 0 serves as the row template and is copied once per parameter.
-        Transform _preParameter = parameterTransform.GetChild(0);
+        Transform parameterTemplate = parameterTransform.GetChild(0);
         // Snapshot taken before cloning, so the destroy loop below removes the template and older
         // rows but not the new clones.
         GameObject[] children = UniGOFunc.getAllChildren(parameterTransform.gameObject);
@@ -97,7 +97,7 @@ public class LevelCompleteController : MonoBehaviour {
         //UPDATE
         foreach (LevelComplete_Parameter parameter in parameters)
         {
-            Transform createParameter = UniGOFunc.Instantiate(_preParameter, _preParameter.parent);
+            Transform createParameter = UniGOFunc.Instantiate(parameterTemplate, parameterTemplate.parent);
 
             Text createName = createParameter.Find("Label").GetComponent<Text>();
             Text createValue = createParameter.Find("Param").GetComponent<Text>();

@@ -39,9 +39,9 @@ public class LevelHintHandController : MonoBehaviour {
 		public float startHint(Vector2[] points){
 			// Removes movement actions still running from the previous hint, so two moves never
 			// run at once.
-			TransformAction[] t = GetComponents<TransformAction> ();
-			foreach (TransformAction tt in t) {
-				Destroy(tt);
+			TransformAction[] actions = GetComponents<TransformAction> ();
+			foreach (TransformAction action in actions) {
+				Destroy(action);
 			}
 			float duration = 0;
 		if (points.Length == 0) {

@@ -38,11 +38,11 @@ public class TextValueCountTo : MonoBehaviour {
             }
             else
             {
-                float c = valueTo - currentValue;
-                float l = duration - time;
+                float gap = valueTo - currentValue;
+                float timeLeft = duration - time;
                 // Closes the remaining gap in proportion to this frame over the time left, so it
                 // lands on valueTo at duration; e.g. gap 100, 0.3 s left, 0.03 s frame adds 10.
-                currentValue += c * (Time.deltaTime / l);
+                currentValue += gap * (Time.deltaTime / timeLeft);
                 currentCountTime += Time.deltaTime;
                 if (currentCountTime > countDeltaTime)
                 {

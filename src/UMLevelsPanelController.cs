@@ -43,9 +43,9 @@ public class UMLevelsPanelController : MonoBehaviour {
             Button button = levels[i].Find("Button").GetComponent<Button>();
             // The index is copied so each closure keeps its own value instead of the shared loop
             // variable.
-            int newi = i;
+            int levelID = i;
             button.onClick.AddListener(() => {
-                openLevel(newi);
+                openLevel(levelID);
             });
             levels[i].Find("Button/Text").GetComponent<Text>().text = (i + 1)+"";
         }

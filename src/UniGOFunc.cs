@@ -20,11 +20,11 @@ public class UniGOFunc
         List<GameObject> list = new List<GameObject>();
         for (int i = 0; i < tags.Length; i++)
         {
-            GameObject[] aaa = GameObject.FindGameObjectsWithTag(tags[i]);
-            for (int j = 0; j < aaa.Length; j++)
+            GameObject[] tagged = GameObject.FindGameObjectsWithTag(tags[i]);
+            for (int j = 0; j < tagged.Length; j++)
             {
-                if (aaa[j].activeInHierarchy)
-                    list.Add(aaa[j]);
+                if (tagged[j].activeInHierarchy)
+                    list.Add(tagged[j]);
             }
         }
         return list.ToArray();
@@ -36,8 +36,8 @@ public class UniGOFunc
     /// </summary>
     public static bool pointInRectransform(Vector2 point, RectTransform transform)
     {
-        Vector2 localMousePos = transform.InverseTransformPoint(point);
-        return transform.rect.Contains(localMousePos);
+        Vector2 localPoint = transform.InverseTransformPoint(point);
+        return transform.rect.Contains(localPoint);
     }
 
     /// <summary>
@@ -165,8 +165,8 @@ public class UniGOFunc
         List<Component> components = new List<Component>();
         foreach (System.Type type in types)
         {
-            Component[] components2 = transform.GetComponents(type);
-            foreach (Component component in components2)
+            Component[] ofType = transform.GetComponents(type);
+            foreach (Component component in ofType)
             {
                 components.Add(component);
             }
@@ -185,10 +185,10 @@ public class UniGOFunc
     {
         foreach (Component component in components)
         {
-            Rigidbody2D bodyy = (component as Rigidbody2D);
+            Rigidbody2D body = (component as Rigidbody2D);
             Collider2D collider2d = (component as Collider2D);
-            if (bodyy != null)
-                bodyy.simulated = enable;
+            if (body != null)
+                body.simulated = enable;
             if (collider2d != null)
                 collider2d.enabled = enable;
         }
@@ -372,14 +372,14 @@ public class UniGOFunc
     /// </summary>
     static void updateSameSize(Transform original, Transform newTransform)
     {
-        RectTransform rectTransform1 = original.GetComponent<RectTransform>();
-        RectTransform rectTransform2 = newTransform.GetComponent<RectTransform>();
-        if (rectTransform1 != null)
+        RectTransform originalRect = original.GetComponent<RectTransform>();
+        RectTransform newRect = newTransform.GetComponent<RectTransform>();
+        if (originalRect != null)
         {
-            rectTransform2.offsetMax = rectTransform1.offsetMax;
-            rectTransform2.offsetMin = rectTransform1.offsetMin;
-            rectTransform2.anchorMin = rectTransform1.anchorMin;
-            rectTransform2.anchorMax = rectTransform1.anchorMax;
+            newRect.offsetMax = originalRect.offsetMax;
+            newRect.offsetMin = originalRect.offsetMin;
+            newRect.anchorMin = originalRect.anchorMin;
+            newRect.anchorMax = originalRect.anchorMax;
         }
         newTransform.localPosition = original.localPosition;
         newTransform.localRotation = original.localRotation;
