@@ -27,7 +27,7 @@ public class CoinHintTests : SceneTest
         Assert.True(Vector2.Distance(expected, actual) < within, expected + " vs " + actual);
 
     [Fact]
-    public void Job06_CollectCoin()
+    public void CollectCoin()
     {
         OpenLevel(0, 0);
         GameObject coin = GameObject.Find(Level + "Coin");
@@ -59,7 +59,7 @@ public class CoinHintTests : SceneTest
     }
 
     [Fact]
-    public void Job07_OpenCoinShop()
+    public void OpenCoinShop()
     {
         OpenLevel(0, 0);
         CoinController coins = Find<CoinController>("UpperCanvas/CoinManager");
@@ -73,7 +73,7 @@ public class CoinHintTests : SceneTest
     }
 
     [Fact]
-    public void Job08_HintButton()
+    public void HintButton()
     {
         OpenLevel(0, 0);
         Assert.Null(GameObject.Find("Canvas/HintButton"));
@@ -104,7 +104,7 @@ public class CoinHintTests : SceneTest
     }
 
     [Fact]
-    public void Job09_InGameHint()
+    public void InGameHint()
     {
         OpenLevel(0, 0);
         Transform hint = GameObject.Find("Canvas/Level/Level1(Clone)").transform.Find("Hint");
@@ -127,7 +127,7 @@ public class CoinHintTests : SceneTest
     }
 
     [Fact]
-    public void Job10_ShareHint()
+    public void ShareHint()
     {
         PlayerPrefs.SetInt("coin", 150);
         OpenLevel(0, 1);

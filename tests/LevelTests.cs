@@ -20,7 +20,7 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
-    public void Job01_OpenLevel()
+    public void OpenLevelByItsIdsOrTheClampedOnes()
     {
         OpenLevel(-1, -1);
         Assert.Equal("1", Find<Text>("UpperCanvas/LevelName/Text").text);
@@ -33,7 +33,7 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
-    public void Job02_DrawLines()
+    public void DrawLines()
     {
         OpenLevel(0, 0);
         Stroke(new Vector2(100, 100), new Vector2(300, 150));
@@ -52,7 +52,7 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
-    public void Job03_WinShowsThePanelOnceAndSavesTheStars()
+    public void WinShowsThePanelOnceAndSavesTheStars()
     {
         OpenLevel(0, 0);
         Touch("Character", "Coin");
@@ -99,7 +99,7 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
-    public void Job04_LoseShowsTheFailedPanelAndSavesNothing()
+    public void LoseShowsTheFailedPanelAndSavesNothing()
     {
         OpenLevel(0, 0);
         Touch("Character", "Danger", 0.5f);
@@ -110,7 +110,7 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
-    public void Job05_LeaveTheResultPanel()
+    public void LeaveTheResultPanel()
     {
         void Press(string button) => Panel().transform.Find("Background/Button/" + button).GetComponent<Button>().onClick.Invoke();
         OpenLevel(0, 0);

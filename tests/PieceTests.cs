@@ -28,7 +28,7 @@ public class PieceTests : SceneTest
     static void Pointer(float x, float y, bool pressed) { EngineHost.SetPointer(new Vector2(x, y), pressed); EngineHost.Step(); }
 
     [Fact]
-    public void Job11_LevelBreakPanel()
+    public void LevelBreakPanel()
     {
         PlayerPrefs.SetInt("coin", 400);
         GameObject coins = Ui("Coins", null, typeof(CoinController));
@@ -71,7 +71,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job12_Magnifier()
+    public void Magnifier()
     {
         GameObject camera = Make("Main Camera", null, typeof(Camera));
         camera.tag = "MainCamera";
@@ -110,7 +110,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job13_SettingAndRollMenus()
+    public void SettingAndRollMenus()
     {
         foreach (Type type in new[] { typeof(SettingButtonController), typeof(RollButtonController) })
         {
@@ -137,7 +137,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job14_Music()
+    public void Music()
     {
         OpenLevel(0, 0);
         var music = AutomaticLoopAudioController.instance;
@@ -157,7 +157,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job15_AdsBannerAndRewardedVideo()
+    public void AdsBannerAndRewardedVideo()
     {
         OpenLevel(0, 0);
         Assert.True(Facebook.Unity.FB.IsInitialized);
@@ -195,7 +195,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job16_BackKey()
+    public void BackKey()
     {
         int escapes = 0;
         GameObject detector = Make("Escape", null, typeof(EscapeDetector));
@@ -211,7 +211,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job17_PhysicsAndLayoutPieces()
+    public void PhysicsAndLayoutPieces()
     {
         foreach (bool trigger in new[] { true, false })
         {
@@ -284,7 +284,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job18_CrossingView()
+    public void CrossingView()
     {
         var test = Make("Test", null, typeof(Test)).GetComponent<Test>();
         Transform Point(float x, float y) { Transform point = Make("Point", null).transform; point.position = new Vector3(x, y); return point; }
@@ -301,7 +301,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job19_ParameterRow()
+    public void ParameterRow()
     {
         GameObject row = Ui("Row", null, typeof(InformParameterController));
         Text value = Ui("Param", row.transform, typeof(Text)).GetComponent<Text>(), label = Ui("Label", row.transform, typeof(Text)).GetComponent<Text>();
@@ -317,7 +317,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job20_ResultPanelStarsAndCounter()
+    public void ResultPanelStarsAndCounter()
     {
         var panel = (Transform)Resources.Load("LevelComplete", typeof(Transform));
         GameObject stars = Object.Instantiate(panel.Find("Background/Top/Star").gameObject);
@@ -339,7 +339,7 @@ public class PieceTests : SceneTest
     }
 
     [Fact]
-    public void Job26_HelpersTreeRulesAndExport()
+    public void HelpersTreeRulesAndExport()
     {
         GameObject root = Make("Root", null);
         Transform a = Make("A", root.transform).transform;

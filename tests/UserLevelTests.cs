@@ -34,7 +34,7 @@ public class UserLevelTests : SceneTest
     }
 
     [Fact]
-    public void Job21_LevelList()
+    public void LevelList()
     {
         UMPref.saveLevel(1, L(false, "Box"));
         UMLevelInitializer.useOffical = false;
@@ -72,7 +72,7 @@ public class UserLevelTests : SceneTest
     }
 
     [Fact]
-    public void Job22_Editor()
+    public void Editor()
     {
         Open("UMEditor", 0);
         Assert.True(GameObject.Find("Guide") && GameObject.Find("ItemPane/Items") && !WaterOn);
@@ -128,7 +128,7 @@ public class UserLevelTests : SceneTest
     }
 
     [Fact]
-    public void Job23_PlayIt()
+    public void PlayIt()
     {
         UMPref.saveLevel(0, L(false, "Ball"));
         UMPref.saveLevel(1, L(false, "Ball"));
@@ -190,7 +190,7 @@ public class UserLevelTests : SceneTest
     }
 
     [Fact]
-    public void Job24_ShareLevel()
+    public void ShareLevel()
     {
         File.Delete(GlobalFunction.screenShotPath);
         Load("UMSimulation");
@@ -212,7 +212,7 @@ public class UserLevelTests : SceneTest
     }
 
     [Fact]
-    public void Job25_UserMadeButtonOnlyOnItsMap()
+    public void UserMadeButtonOnlyOnItsMap()
     {
         GameGlobalEnviroment.mapID = 1;
         GameObject[] buttons = { Make("Map0", null, typeof(UsermadeButtonController)), Make("Map1", null, typeof(UsermadeButtonController)) };
